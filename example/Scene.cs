@@ -11,7 +11,8 @@ public static class Scene
     private static readonly Color grey = new Color(0.6f, 0.6f, 0.6f);
     private static readonly Color green = new Color(0.3f, 0.8f, 0.4f);
 
-    public static void Build()
+    /// <summary>Builds the scene; its ScreenManager holds every panel.</summary>
+    public static ScreenManager Build()
     {
         GameObject canvas = new GameObject("Canvas");
         GameObject gameManagerGO = new GameObject("GameManager");
@@ -190,6 +191,7 @@ public static class Scene
         sm.rateDialog = Make<RateDialog>("RateDialog", gameScreen);
         sm.rateDialog.screenManager = sm;
         sm.rateDialogGO = sm.rateDialog.gameObject;
+        return sm;
     }
 
     /// <summary>A pack card: title, description, progress, price and progress bar.</summary>

@@ -49,6 +49,16 @@ public class FinishPackPanel : MonoBehaviour
 
         diamondPlusText.text = "+" + packFinishedDiamond.ToString();
         diamondPlusText.transform.DOScale(1, 0.5f);
+
+        xnButton.SetActive(false);
+        if (available)
+        {
+            xnButton.SetActive(true);
+        }
+        else
+        {
+            RequestAd(GameManager.XN_ZONE_ID, false);
+        }
     }
 
     #region Tapsell

@@ -69,6 +69,8 @@ public class FinishPanel : MonoBehaviour
 
     public void UpdateItems(string[] answerArray, int[] answerMapArray)
     {
+        isInFinishPanel = true;
+
         // Time is built with the suffix first because ToPersian reverses text for right-to-left
         // display.
         timeText.text = persianMaker.ToPersian(" ثانیه").Substring(1) + wordSelector.GetTime() + persianMaker.ToPersian(" زمان : ").Substring(1);
@@ -101,11 +103,10 @@ public class FinishPanel : MonoBehaviour
         {
             if (answerMapArray[i] == 1)
             {
+                // The separator goes between found words only.
+                if (additionalExists) stringBuilder.Append(" , ");
                 additionalExists = true;
                 stringBuilder.Append(persianMaker.ToPersian(answerArray[i]).Substring(1));
-                // The separator is skipped only after the very last array entry, so a trailing " ,
-                // " remains when the last extra word was not found.
-                if (i != answerArray.Length - 1) stringBuilder.Append(" , ");
             }
         }
         stringBuilder.AppendLine();
@@ -260,14 +261,14 @@ public class FinishPanel : MonoBehaviour
             {
                 xnButton.SetActive(false);
                 coinPlus = levelFinishedCoin;
-                // Example: 20 base coins add 100 more, making 120 total, animated in steps of 10,
-                // so the extra should be a multiple of 10 for the label to match.
+                // Example: 20 base coins add 100 more, making 120 total, animated in steps of 20,
+                // so the label ends at the credited total.
                 gm.AddCoin(levelFinishedCoin * (xnNumber-1));
-                loops = (levelFinishedCoin * (xnNumber - 1)) / 10;
+                loops = xnNumber - 1;
                 Sequence s = DOTween.Sequence();
                 s.SetLoops( loops * 2, LoopType.Yoyo);
                 s.Append(coinPlusText.transform.DOScale(1.1f, 0.07f));
-                s.AppendCallback(delegate () { coinPlus += 10; coinPlusText.text = "+" + coinPlus.ToString(); });
+                s.AppendCallback(delegate () { coinPlus += levelFinishedCoin; coinPlusText.text = "+" + coinPlus.ToString(); });
                 gm.IncreaseTotalAdCount();
             }
         });

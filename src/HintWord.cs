@@ -396,8 +396,8 @@ public class HintWord : MonoBehaviour
 		gm.AddCoin(amount);
 
 		Sequence seq = DOTween.Sequence();
-		// Yoyo with loops*2 runs each grow step and its shrink, so 25 over 5 loops shows +5 ten
-		// times; the displayed total overshoots the saved one.
+		// Yoyo with loops*2 runs each grow step and its shrink; the callback runs on the grow
+		// only, so 25 over 5 loops shows +5 five times and ends at the saved total.
 		seq.SetLoops(loops * 2, LoopType.Yoyo);
 		seq.Append(coinText.transform.DOScale(1.1f, 0.07f));
 		seq.AppendCallback(() => {coin += coinStepAmount; coinText.text = coin.ToString();});
