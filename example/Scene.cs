@@ -176,6 +176,7 @@ public static class Scene
         finishPanel.coinPanel = Make("CoinPanel", finishPanel.gameObject);
         finishPanel.coinPlusText = Make<Text>("CoinPlus", finishPanel.coinPanel);
         finishPanel.xnButton = Make("XnButton", finishPanel.gameObject);
+        finishPanel.xnButton.SetActive(false);
         finishPanel.nextButton = Make("NextButton", finishPanel.gameObject);
         sm.finishPanelNextButtonGO = finishPanel.nextButton;
 
@@ -186,6 +187,7 @@ public static class Scene
         finishPackPanel.diamondPanel = Make("DiamondPanel", finishPackPanel.gameObject);
         finishPackPanel.diamondPlusText = Make<Text>("DiamondPlus", finishPackPanel.diamondPanel);
         finishPackPanel.xnButton = Make("XnButton", finishPackPanel.gameObject);
+        finishPackPanel.xnButton.SetActive(false);
         finishPackPanel.nextButton = Make("NextButton", finishPackPanel.gameObject);
 
         sm.rateDialog = Make<RateDialog>("RateDialog", gameScreen);

@@ -8,19 +8,53 @@ using UnityEngine;
 /// </summary>
 public static class InProcess
 {
-    public const float FrameTime = 1f / 30;
+    public static readonly ScreenManager Screens;
 
     static InProcess()
     {
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
-        Scene.Build();
-        EngineLoop.Run(1.5f, FrameTime);
+        Screens = Scene.Build();
+        Frames(1.5f);
     }
 
-    /// <summary>The scene's GameManager, with no saved data.</summary>
+    public static void Frames(float seconds)
+    {
+        EngineLoop.Run(seconds, 1f / 30);
+    }
+
+    /// <summary>The scene's GameManager for a new player on the home tab.</summary>
     public static GameManager FreshGameManager()
     {
         PlayerPrefs.DeleteAll();
+        Screens.SetCurrentTab(ScreenManager.Tab.HOME);
+        Frames(0.5f);
         return GameManager.Instance;
+    }
+
+    /// <summary>Opens a level of a pack in the game panel, as a tap in the level grid does.</summary>
+    public static WordSelector OpenLevel(int pack, int level)
+    {
+        GameManager.Instance.CurrentWorldModel.CurrentPack = pack;
+        GameManager.Instance.CurrentWorldModel.CurrentLevel = level;
+        Screens.ShowGamePanelFromLevelsPanel();
+        Frames(1f);
+        return Screens.wordSelector;
+    }
+
+    /// <summary>What an action printed.</summary>
+    public static string Output(Action action)
+    {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
     }
 }
