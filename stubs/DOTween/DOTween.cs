@@ -291,74 +291,42 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.To(() =>
-            {
-                Vector3 start = target.localPosition;
-                return p => target.localPosition = start + (endValue - start) * p;
-            }, duration);
+            return To(() => target.localPosition, v => target.localPosition = v, endValue, duration);
         }
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(() =>
-            {
-                float start = target.localPosition.x;
-                return p => target.localPosition = new Vector3(start + (endValue - start) * p, target.localPosition.y, target.localPosition.z);
-            }, duration);
+            return To(() => target.localPosition.x, x => target.localPosition = new Vector3(x, target.localPosition.y, target.localPosition.z), endValue, duration);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(() =>
-            {
-                float start = target.localPosition.y;
-                return p => target.localPosition = new Vector3(target.localPosition.x, start + (endValue - start) * p, target.localPosition.z);
-            }, duration);
+            return To(() => target.localPosition.y, y => target.localPosition = new Vector3(target.localPosition.x, y, target.localPosition.z), endValue, duration);
         }
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(() =>
-            {
-                float start = target.position.x;
-                return p => target.position = new Vector3(start + (endValue - start) * p, target.position.y, target.position.z);
-            }, duration);
+            return To(() => target.position.x, x => target.position = new Vector3(x, target.position.y, target.position.z), endValue, duration);
         }
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(() =>
-            {
-                float start = target.position.y;
-                return p => target.position = new Vector3(target.position.x, start + (endValue - start) * p, target.position.z);
-            }, duration);
+            return To(() => target.position.y, y => target.position = new Vector3(target.position.x, y, target.position.z), endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(() =>
-            {
-                Vector3 start = target.localScale;
-                return p => target.localScale = start + (Vector3.one * endValue - start) * p;
-            }, duration);
+            return To(() => target.localScale, v => target.localScale = v, Vector3.one * endValue, duration);
         }
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(() =>
-            {
-                float start = target.localScale.y;
-                return p => target.localScale = new Vector3(target.localScale.x, start + (endValue - start) * p, target.localScale.z);
-            }, duration);
+            return To(() => target.localScale.y, y => target.localScale = new Vector3(target.localScale.x, y, target.localScale.z), endValue, duration);
         }
 
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.To(() =>
-            {
-                Vector3 start = target.eulerAngles;
-                return p => target.eulerAngles = start + (endValue - start) * p;
-            }, duration);
+            return To(() => target.eulerAngles, v => target.eulerAngles = v, endValue, duration);
         }
 
         public static Tweener DOColor(this Image target, Color endValue, float duration)
@@ -367,6 +335,25 @@ namespace DG.Tweening
             {
                 Color s = target.color;
                 return p => target.color = new Color(s.r + (endValue.r - s.r) * p, s.g + (endValue.g - s.g) * p, s.b + (endValue.b - s.b) * p, s.a + (endValue.a - s.a) * p);
+            }, duration);
+        }
+
+        /// <summary>A tween of one number, read by get when it starts and written by set.</summary>
+        private static Tweener To(Func<float> get, Action<float> set, float endValue, float duration)
+        {
+            return DOTween.To(() =>
+            {
+                float start = get();
+                return p => set(start + (endValue - start) * p);
+            }, duration);
+        }
+
+        private static Tweener To(Func<Vector3> get, Action<Vector3> set, Vector3 endValue, float duration)
+        {
+            return DOTween.To(() =>
+            {
+                Vector3 start = get();
+                return p => set(start + (endValue - start) * p);
             }, duration);
         }
     }
