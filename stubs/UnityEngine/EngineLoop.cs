@@ -19,7 +19,7 @@ namespace UnityEngine
             get { return GameObject.all.Where(g => g.transform.parent == null).ToList(); }
         }
 
-        public static void RunFrame(float deltaTime)
+        private static void RunFrame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
             foreach (MonoBehaviour behaviour in ActiveBehaviours().Where(b => !b.awoken))
