@@ -11,6 +11,27 @@ public class RuleTests
     private WorldModel Cwm => gm.CurrentWorldModel;
 
     [Fact]
+    public void TabColoursItsImageAndMovesTheArrow()
+    {
+        sm.SetCurrentTab(1);
+        Frames(0.5f);
+        Assert.Equal(sm.tabColorSelected, sm.packsTab.color);
+        Assert.Equal(sm.tabColorNormal, sm.homeTab.color);
+        Assert.Equal(0f, sm.arrowTransform.localPosition.x, 2);
+
+        sm.SetCurrentTab(2);
+        Frames(0.5f);
+        Assert.Equal(sm.tabColorSelected, sm.optionsTab.color);
+        Assert.Equal(sm.tabColorNormal, sm.packsTab.color);
+        Assert.Equal(-0.3f * Screen.width, sm.arrowTransform.localPosition.x, 2);
+
+        sm.SetCurrentTab(3);
+        Frames(0.5f);
+        Assert.True(sm.optionsPanelGO.activeSelf);
+        Assert.Equal(sm.tabColorSelected, sm.optionsTab.color);
+    }
+
+    [Fact]
     public void WorldModelReadsPacksAndLevelsWithAndWithoutExtraAnswers()
     {
         Assert.Equal(2, Cwm.NumberOfPacks);
