@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class AudioManager : MonoBehaviour 
 {
-	private AudioManager instance;
-	public AudioManager Instance
+	private static AudioManager instance;
+	public static AudioManager Instance
 	{
 		get
 		{

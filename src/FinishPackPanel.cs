@@ -88,6 +88,7 @@ public class FinishPackPanel : MonoBehaviour
             Debug.Log("Expiring");
             available = false;
             ad = null;
+            xnButton.SetActive(false);
             // Unlike the other panels, this re-requests on expiry whether or not the panel is
             // open.
             RequestAd(result.zoneId, true);
@@ -105,9 +106,10 @@ public class FinishPackPanel : MonoBehaviour
         Tapsell.showAd(ad, showOptions);
         Tapsell.setRewardListener(result =>
         {
+            // The shown ad is used up however it ended.
+            xnButton.SetActive(false);
             if (result.completed && result.rewarded)
             {
-                xnButton.SetActive(false);
                 Sequence s = DOTween.Sequence();
 
                 // The label shows the full quadrupled total, but only the extra three shares are

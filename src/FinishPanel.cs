@@ -239,6 +239,7 @@ public class FinishPanel : MonoBehaviour
             Debug.Log("Expiring");
             available = false;
             ad = null;
+            xnButton.SetActive(false);
             // Re-requests only while this panel is open.
             if (isInFinishPanel) {
                RequestAd(result.zoneId, true); 
@@ -257,9 +258,10 @@ public class FinishPanel : MonoBehaviour
         Tapsell.showAd(ad, showOptions);
         Tapsell.setRewardListener(result =>
         {
+            // The shown ad is used up however it ended.
+            xnButton.SetActive(false);
             if (result.completed && result.rewarded)
             {
-                xnButton.SetActive(false);
                 coinPlus = levelFinishedCoin;
                 // Example: 20 base coins add 100 more, making 120 total, animated in steps of 20,
                 // so the label ends at the credited total.

@@ -1,3 +1,5 @@
+using System.Collections;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -24,12 +26,13 @@ public static class Global
         return gameObject;
     }
 
-    public static void ShareImage()
+    public static IEnumerator ShareImage()
     {
         string fileFath = Application.persistentDataPath + "/MyImage.png";
-        // The capture is saved after the current frame renders. The image is attached only if a
-        // file exists at this path when checked below.
-        ScreenCapture.CaptureScreenshot(fileFath);
+        // The screen is read once the current frame has rendered, and saved before the file is
+        // checked below, so the image attached is this frame's.
+        yield return new WaitForEndOfFrame();
+        File.WriteAllBytes(fileFath, ScreenCapture.CaptureScreenshotAsTexture().EncodeToPNG());
 
         AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
         AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");

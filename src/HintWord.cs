@@ -343,6 +343,8 @@ public class HintWord : MonoBehaviour
 	       Debug.Log("Expiring"); 
 	       available = false;
 	       ad = null;
+	       adButton.transform.DOMoveX(1.15f*Screen.width, 0.2f);
+	       isAdButtonVisible = false;
 	       RequestAd(result.zoneId, true);
 	   }
 	   );
@@ -359,17 +361,17 @@ public class HintWord : MonoBehaviour
         showOptions.showDialog = true;
         TapsellSDK.Tapsell.showAd(ad, showOptions);
 
-        // The listener is set after each showAd; coins and a new request follow only when the ad
-        // finished and rewarded.
+        // The listener is set after each showAd. The shown ad is used up however it ended, so the
+        // button goes and a new ad is requested; coins follow only when it finished and rewarded.
         TapsellSDK.Tapsell.setRewardListener((TapsellSDK.TapsellAdFinishedResult result) => {
+            adButton.transform.DOMoveX(1.15f*Screen.width, 0.2f);
+            isAdButtonVisible = false;
             if (result.completed && result.rewarded) {
-                adButton.transform.DOMoveX(1.15f*Screen.width, 0.2f);
-                isAdButtonVisible = false;
                 AddCoin(25, 5);
                 gm.IncreaseTotalAdCount();
-                RequestAd(result.zoneId, false);
 
             }
+            RequestAd(result.zoneId, false);
         });
 	}
 

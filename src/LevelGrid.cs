@@ -185,11 +185,12 @@ public class LevelGrid : MonoBehaviour {
 		if(currentPage > 0){
 			currentPage--;
 			ActivatePage(currentPage);
+			int leftPage = currentPage + 1;
 
 			Sequence mySequence = DOTween.Sequence();
 			mySequence.AppendInterval(0.35f);
 			mySequence.AppendCallback(() => {
-				DeactivePage(currentPage + 1);
+				if(leftPage != currentPage) DeactivePage(leftPage);
 			});
 			UpdatePagePanel();
 		}
@@ -200,10 +201,11 @@ public class LevelGrid : MonoBehaviour {
 		if(currentPage < numberOfPages - 1){
 			currentPage++;
 			ActivatePage(currentPage);
+			int leftPage = currentPage - 1;
 			Sequence mySequence = DOTween.Sequence();
 			mySequence.AppendInterval(0.35f);
 			mySequence.AppendCallback(() => {
-				DeactivePage(currentPage - 1);
+				if(leftPage != currentPage) DeactivePage(leftPage);
 			});
 
 			UpdatePagePanel();

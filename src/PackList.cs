@@ -41,9 +41,8 @@ public class PackList : MonoBehaviour
             packItemArray[i] = packItemGameObjectArray[i].GetComponent<PackItem>();
             packItemArray[i].Init(i);
         }
-        // Height is numberOfItems * positionStep, which is negative, so the content size comes out
-        // negative; it is left as computed and not flipped.
-        parentGameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(w, numberOfItems * positionStep);
+        // The content is as tall as its entries; positionStep is negative, so its sign is flipped.
+        parentGameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(w, numberOfItems * -positionStep);
         parentGameObject.GetComponent<RectTransform>().localPosition = new Vector2(parentGameObject.GetComponent<RectTransform>().localPosition.x, numberOfItems * positionStep);
     }
 

@@ -73,12 +73,11 @@ public class ScreenManager : MonoBehaviour
     private Vector2 topOfScreenVector;
 
     /// <summary>
-    /// Both values are fractions of the screen height, read when the component is created. With a
-    /// height of 1920 the button starts at y = -1029.12 and ShowFinishPanel raises it to y =
-    /// -892.8.
+    /// Both values are fractions of the screen height, read at Start. With a height of 1920 the
+    /// button starts at y = -1029.12 and ShowFinishPanel raises it to y = -892.8.
     /// </summary>
-    private Vector2 finishPanelNextPosition = new Vector2(0, -0.536f * Screen.height);
-    private float finishPanelNextPositionY = -0.465f * Screen.height;
+    private Vector2 finishPanelNextPosition;
+    private float finishPanelNextPositionY;
 
     // -------------------------------------
     // Methods
@@ -90,6 +89,8 @@ public class ScreenManager : MonoBehaviour
         rightOfScreenVector = new Vector2(Screen.width, 0);
         leftOfScreenVector = new Vector2(-Screen.width, 0);
         topOfScreenVector = new Vector2(0, Screen.height);
+        finishPanelNextPosition = new Vector2(0, -0.536f * Screen.height);
+        finishPanelNextPositionY = -0.465f * Screen.height;
 
         // Panels are initialised before SetCurrentTab below, which calls their UpdateItems.
         homePanel.Init();

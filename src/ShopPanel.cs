@@ -241,6 +241,7 @@ public class ShopPanel : MonoBehaviour
             Debug.Log("Expiring");
             available = false;
             ad = null;
+            adButton.SetActive(false);
             // A new cached request is made only while the shop is open, avoiding requests in the
             // background.
             if (isInShopPanel)
@@ -265,14 +266,15 @@ public class ShopPanel : MonoBehaviour
         // ShowAd receives every reward result.
         Tapsell.setRewardListener(result =>
         {
+            // The shown ad is used up however it ended; coins follow only when it rewarded.
+            adButton.SetActive(false);
             if (result.completed && result.rewarded)
             {
-                adButton.SetActive(false);
                 // 25 is split into 5 steps of 5; it must stay a multiple of 5.
                 AddCoin(25, 5);
                 gm.IncreaseTotalAdCount();
-                RequestAd(result.zoneId, false);
             }
+            RequestAd(result.zoneId, false);
         });
     }
 

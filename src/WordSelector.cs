@@ -490,7 +490,7 @@ public class WordSelector : MonoBehaviour
 
     public void ShareScreenShot()
     {
-        Global.ShareImage();
+        StartCoroutine(Global.ShareImage());
     }
 
     public int GetTime()

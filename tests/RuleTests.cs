@@ -1,3 +1,4 @@
+using TapsellSDK;
 using UnityEngine;
 using Xunit;
 using static GameRun;
@@ -126,6 +127,25 @@ public class RuleTests
     }
 
     [Fact]
+    public void HintAdThatExpiresWithNoneToFollowTakesItsButtonAway()
+    {
+        HintWord hint = OpenLevel(0, 0).hintWord;
+        Assert.Equal(0.85f * Screen.width, hint.adButton.transform.position.x, 1);
+
+        Tapsell.NoAdAvailable = true;
+        try
+        {
+            Tapsell.ExpireAds();
+            Frames(0.5f);
+        }
+        finally
+        {
+            Tapsell.NoAdAvailable = false;
+        }
+        Assert.Equal(1.15f * Screen.width, hint.adButton.transform.position.x, 1);
+    }
+
+    [Fact]
     public void FinishPanelPaysTheFirstTimeOnlyAndGoesOnThreeWays()
     {
         FinishPanel finish = sm.finishPanel;
@@ -206,6 +226,27 @@ public class RuleTests
         Frames(1f);
         Assert.True(sm.levelsPanelGO.activeSelf);
         Assert.False(sm.unlockPackDialogGO.activeSelf);
+        Assert.Equal(2 * 0.176f * Screen.width, sm.packList.parentGameObject.GetComponent<RectTransform>().sizeDelta.y, 1);
+    }
+
+    [Fact]
+    public void PageTurnedBackBeforeTheSlideEndsStaysShown()
+    {
+        LevelGrid grid = sm.levelGrid;
+        Cwm.CurrentPack = 1;
+        sm.ShowLevelsPanel();
+        Frames(1f);
+
+        string output = Output(() =>
+        {
+            grid.OnNextPageButtonClicked();
+            Frames(0.1f);
+            grid.OnPrevPageButtonClicked();
+            Frames(1f);
+        });
+        Assert.DoesNotContain("Exception", output);
+        Assert.True(grid.transform.GetChild(0).gameObject.activeSelf);
+        Assert.False(grid.transform.GetChild(5).gameObject.activeSelf);
     }
 
     [Fact]

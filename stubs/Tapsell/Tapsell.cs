@@ -2,7 +2,8 @@
 // that the game's scripts call. No ad network is reached and nothing is shown: every request
 // answers at once with an ad for its zone, and an ad that showAd was given reaches the reward
 // listener set after it, completed and rewarded. Without an ad nothing is shown or rewarded, and
-// an ad is shown once at most.
+// an ad is shown once at most. Only a test's own calls make the service run out of ads
+// (NoAdAvailable) or expire the ads it answered (ExpireAds).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,6 +15,10 @@ namespace TapsellSDK
         private static int numberOfAds;
         private static TapsellAd shownAd;
         private static readonly HashSet<string> shownAdIds = new HashSet<string>();
+        private static readonly List<(TapsellAd, Action<TapsellAd>)> answered = new List<(TapsellAd, Action<TapsellAd>)>();
+
+        /// <summary>Set by a test: a request then answers that no ad is available.</summary>
+        public static bool NoAdAvailable;
 
         public static void initialize(string appKey)
         {
@@ -23,8 +28,26 @@ namespace TapsellSDK
         public static void requestAd(string zoneId, bool cached, Action<TapsellAd> onAdAvailable, Action<string> onNoAdAvailable,
             Action<TapsellError> onError, Action<string> onNoNetwork, Action<TapsellAd> onExpiring)
         {
+            if (NoAdAvailable)
+            {
+                onNoAdAvailable(zoneId);
+                return;
+            }
             numberOfAds++;
-            onAdAvailable(new TapsellAd { adId = "ad" + numberOfAds, zoneId = zoneId });
+            TapsellAd ad = new TapsellAd { adId = "ad" + numberOfAds, zoneId = zoneId };
+            answered.Add((ad, onExpiring));
+            onAdAvailable(ad);
+        }
+
+        /// <summary>A test's call: every answered ad not yet shown expires, as it does after a while.</summary>
+        public static void ExpireAds()
+        {
+            List<(TapsellAd, Action<TapsellAd>)> expiring = answered.FindAll(a => !shownAdIds.Contains(a.Item1.adId));
+            answered.Clear();
+            foreach ((TapsellAd ad, Action<TapsellAd> onExpiring) in expiring)
+            {
+                onExpiring(ad);
+            }
         }
 
         public static void showAd(TapsellAd ad, TapsellShowOptions showOptions)

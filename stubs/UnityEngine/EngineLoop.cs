@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine's player loop: each frame, Awake for the behaviours of active
 // objects not yet awake, then Start for those not yet started, then Update on every started one
-// that is active in the hierarchy. An exception in one is printed and the frame goes on, as the
-// engine does.
+// that is active in the hierarchy, then the coroutines that wait for the end of the frame. An
+// exception in a message is printed and the frame goes on, as the engine does.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -12,6 +13,7 @@ namespace UnityEngine
     public static class EngineLoop
     {
         private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+        private static readonly List<IEnumerator> atEndOfFrame = new List<IEnumerator>();
 
         /// <summary>The objects that have no parent, in the order they were made.</summary>
         public static IEnumerable<GameObject> RootObjects
@@ -39,7 +41,19 @@ namespace UnityEngine
                     SendMessage(behaviour, "Update");
                 }
             }
+            List<IEnumerator> waiting = new List<IEnumerator>(atEndOfFrame);
+            atEndOfFrame.Clear();
+            waiting.ForEach(Resume);
             Input.backKeyDown = false;
+        }
+
+        /// <summary>Runs a coroutine to its next yield; one that yields WaitForEndOfFrame goes on at this frame's end.</summary>
+        internal static void Resume(IEnumerator routine)
+        {
+            if (routine.MoveNext() && routine.Current is WaitForEndOfFrame)
+            {
+                atEndOfFrame.Add(routine);
+            }
         }
 
         /// <summary>Runs frames of frameTime seconds until seconds have passed.</summary>

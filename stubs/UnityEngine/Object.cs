@@ -232,6 +232,17 @@ namespace UnityEngine
         {
             Debug.Log(message);
         }
+
+        /// <summary>Runs the routine up to its first yield; EngineLoop goes on with it.</summary>
+        public void StartCoroutine(System.Collections.IEnumerator routine)
+        {
+            EngineLoop.Resume(routine);
+        }
+    }
+
+    /// <summary>Yielded by a coroutine to go on after the frame has rendered.</summary>
+    public class WaitForEndOfFrame
+    {
     }
 
     public class Transform : Component
