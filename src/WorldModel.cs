@@ -34,8 +34,7 @@ public class WorldModel{
 	{
 		world = w;
 		TextAsset worldTextAsset = Resources.Load<TextAsset>("T"); 
-		string eee = worldTextAsset.ToString();
-		string[] packArray = eee.Split('\n');
+		string[] packArray = worldTextAsset.ToString().Split('\n');
 		numberOfPacks = packArray.Length;
 
 		
@@ -101,18 +100,18 @@ public class WorldModel{
 			}
 			tempArray = line.Split ('-');
 
-			string[] ttt = tempArray[0].Split (' ');
+			string[] coreWords = tempArray[0].Split (' ');
 
-			currentLevelModel.NumberOfCoreWords = ttt.Length;
+			currentLevelModel.NumberOfCoreWords = coreWords.Length;
 
 			if(tempArray.Length == 2){
-				currentLevelModel.AnswerArray = ttt;
+				currentLevelModel.AnswerArray = coreWords;
 			}else{
-				string[] ttt2 = tempArray[2].Split (' ');
-				string[] tttt = new string[ttt.Length + ttt2.Length];
-				ttt.CopyTo (tttt, 0);
-				ttt2.CopyTo (tttt,ttt.Length);
-				currentLevelModel.AnswerArray = tttt;
+				string[] extraWords = tempArray[2].Split (' ');
+				string[] allWords = new string[coreWords.Length + extraWords.Length];
+				coreWords.CopyTo (allWords, 0);
+				extraWords.CopyTo (allWords,coreWords.Length);
+				currentLevelModel.AnswerArray = allWords;
 			}		
 			currentLevelModel.LetterSelectorArray = tempArray[1].Split (' ');			
 		}
