@@ -53,7 +53,7 @@ public class LevelGrid : MonoBehaviour {
 	string[] pageTitleArray;
 
 
-	int ccc;
+	int previousPage;
 
 	// Use this for initialization
 	public void Init () {
@@ -81,7 +81,7 @@ public class LevelGrid : MonoBehaviour {
 		}	
 	}
 
-	int ii;
+	int itemIndex;
 	public void UpdateItems(){
 		int packNumber = cwm.CurrentPack;
 
@@ -93,9 +93,9 @@ public class LevelGrid : MonoBehaviour {
 		pageTitleArray = cwm.PackPageTitleArray[packNumber].Split('/');
 		numberOfPages = pageTitleArray.Length;
 
-		int nop = numberOfLevels / numberOfPages;
+		int levelsPerPage = numberOfLevels / numberOfPages;
 		
-		switch(nop){			
+		switch(levelsPerPage){			
 			case 5 : numberOfCols = 5; numberOfRows = 1;break;
 			case 12: numberOfCols = 4; numberOfRows = 3;break;
 			case 15: numberOfCols = 5; numberOfRows = 3;break;
@@ -104,17 +104,17 @@ public class LevelGrid : MonoBehaviour {
 			case 25: numberOfCols = 5; numberOfRows = 5;break;
 		}		
 
-		ii = 0;
+		itemIndex = 0;
 		offsetCol = numberOfCols % 2 == 0? 0.5f:0;
 		offsetRow =  numberOfRows % 2 == 0? 0.5f:0;
 		for(int i=0;i<numberOfPages;i++){
 			for(int r=0;r<numberOfRows;r++){
 				for(int c=0;c<numberOfCols;c++){
-					ii = i*(numberOfRows*numberOfCols) + r * numberOfCols + c;
-					levelItemPositionArray[ii] = new Vector2( positionStepCol * ( offsetCol + c  - numberOfCols / 2) + i * Screen.width,
+					itemIndex = i*(numberOfRows*numberOfCols) + r * numberOfCols + c;
+					levelItemPositionArray[itemIndex] = new Vector2( positionStepCol * ( offsetCol + c  - numberOfCols / 2) + i * Screen.width,
 															  positionStepRow * ( numberOfRows / 2  - r - offsetRow));
-					levelItemGameObjectArray[ii].transform.localPosition = levelItemPositionArray[ii];
-					levelItemArray[ii].UpdateItems(packNumber,ii);	
+					levelItemGameObjectArray[itemIndex].transform.localPosition = levelItemPositionArray[itemIndex];
+					levelItemArray[itemIndex].UpdateItems(packNumber,itemIndex);	
 				}
 			}
 		}
@@ -151,10 +151,10 @@ public class LevelGrid : MonoBehaviour {
 			levelItemArray[i].UpdateLastLevel();	
 		}
 
-		ccc = currentPage;
+		previousPage = currentPage;
 		currentPage = cwm.CurrentLevel / (numberOfRows*numberOfCols);
-		if(ccc != currentPage){
-			DeactivePage(ccc);
+		if(previousPage != currentPage){
+			DeactivatePage(previousPage);
 			ActivatePage(currentPage);
 		}
 
@@ -190,7 +190,7 @@ public class LevelGrid : MonoBehaviour {
 			Sequence mySequence = DOTween.Sequence();
 			mySequence.AppendInterval(0.35f);
 			mySequence.AppendCallback(() => {
-				if(leftPage != currentPage) DeactivePage(leftPage);
+				if(leftPage != currentPage) DeactivatePage(leftPage);
 			});
 			UpdatePagePanel();
 		}
@@ -205,7 +205,7 @@ public class LevelGrid : MonoBehaviour {
 			Sequence mySequence = DOTween.Sequence();
 			mySequence.AppendInterval(0.35f);
 			mySequence.AppendCallback(() => {
-				if(leftPage != currentPage) DeactivePage(leftPage);
+				if(leftPage != currentPage) DeactivatePage(leftPage);
 			});
 
 			UpdatePagePanel();
@@ -217,17 +217,17 @@ public class LevelGrid : MonoBehaviour {
 		pageTitleText.text = persianMaker.ToPersian(pageTitleArray[p]).Substring(1) ;		
 		for(int r=0;r<numberOfRows;r++){
 			for(int c=0;c<numberOfCols;c++){
-				ii = p*(numberOfRows*numberOfCols) + r * numberOfCols + c;
-				levelItemGameObjectArray[ii].SetActive(true);	
+				itemIndex = p*(numberOfRows*numberOfCols) + r * numberOfCols + c;
+				levelItemGameObjectArray[itemIndex].SetActive(true);	
 			}
 		}
 	}
 
-	void DeactivePage(int p){
+	void DeactivatePage(int p){
 		for(int r=0;r<numberOfRows;r++){
 			for(int c=0;c<numberOfCols;c++){
-				ii = p*(numberOfRows*numberOfCols) + r * numberOfCols + c;
-				levelItemGameObjectArray[ii].SetActive(false);	
+				itemIndex = p*(numberOfRows*numberOfCols) + r * numberOfCols + c;
+				levelItemGameObjectArray[itemIndex].SetActive(false);	
 			}
 		}
 	}
