@@ -62,12 +62,12 @@ public class WordSelector : MonoBehaviour
 
     private bool initialized;                                   // Detects wether WordSelector script is initilaized or not
 
-    private int rnd2;
-    private string s;                                           // Current user answer string
+    private int rateDialogRoll;
+    private string userAnswerString;                            // Current user answer string
     private bool isWrong;                                       // true if current user answer is not a new correct answer
     private bool isHintWordSelected;                            // true if current hint word is already selected
-    private int rnd;                                            // Random start index for choosing hint word
-    private bool flag;                                          // true if a hint word is found
+    private int hintStartIndex;                                 // Random start index for choosing hint word
+    private bool isHintWordFound;                               // true if a hint word is found
 
     void Update()
     {
@@ -163,13 +163,13 @@ public class WordSelector : MonoBehaviour
             Amplitude.Instance.logEvent("StartLevel" + cwm.CurrentLevel.ToString("00") + "OfPack" + cwm.CurrentPack.ToString("00"));
         }
 
-        // rnd2 is 0 to 999. Before any Rate call, the dialog can appear on level indexes 3, 8, 13
-        // and so on, with even rnd2 (half the time). After a Rate call it can appear only on level
-        // index 8, with rnd2 % 8 == 0 (125 of 1000 values).
-        rnd2 = Random.Range(0, 1000);
+        // rateDialogRoll is 0 to 999. Before any Rate call, the dialog can appear on level indexes
+        // 3, 8, 13 and so on, with an even roll (half the time). After a Rate call it can appear
+        // only on level index 8, with rateDialogRoll % 8 == 0 (125 of 1000 values).
+        rateDialogRoll = Random.Range(0, 1000);
         if (PlayerPrefs.GetInt("RateCall") == 0)
         {
-            if ((cwm.CurrentLevel % 5 == 3) && (rnd2 % 2 == 0))
+            if ((cwm.CurrentLevel % 5 == 3) && (rateDialogRoll % 2 == 0))
             {
                 Amplitude.Instance.logEvent("ShowRateDialogInLevel");
                 screenManager.ShowRateDialog();
@@ -177,7 +177,7 @@ public class WordSelector : MonoBehaviour
         }
         else
         {
-            if ((cwm.CurrentLevel == 8) && (rnd2 % 8 == 0))
+            if ((cwm.CurrentLevel == 8) && (rateDialogRoll % 8 == 0))
             {
                 Amplitude.Instance.logEvent("ShowRateDialogInLevel");
                 screenManager.ShowRateDialog();
@@ -206,9 +206,9 @@ public class WordSelector : MonoBehaviour
         #region INIT LETTER INDEX ARRAY
         // Each column starts at its middle letter (length 5 or 4 gives index 2). If that row
         // already spells an answer, one column is turned one letter per pass. Columns are taken in
-        // turn from index 3 % numberOfCols. b is never set back to true, so after the first match
-        // all 20 passes run. Each pass that still spells an answer turns one more column.
-        bool b = true;
+        // turn from index 3 % numberOfCols. noAnswerMatched is never set back to true, so after the
+        // first match all 20 passes run. Each pass that still spells an answer turns one more column.
+        bool noAnswerMatched = true;
         int index = 2;
 
         for (int i = 0; i < numberOfCols; i++)
@@ -229,12 +229,12 @@ public class WordSelector : MonoBehaviour
             {
                 if (answerStringArray[j].Equals(word))
                 {
-                    b = false;
+                    noAnswerMatched = false;
                     index = (index + 1) % numberOfCols;
                     letterSelectorInitialIndexArray[index] = (letterSelectorInitialIndexArray[index] + 1) % letterSelectorStringArray[index].Length;
                 }
             }
-            if (b)
+            if (noAnswerMatched)
             {
                 break;
             }
@@ -317,9 +317,8 @@ public class WordSelector : MonoBehaviour
     /// </summary>
     private void UpdateUserAnswerText()
     {
-        TextGenerator tGen = new TextGenerator();
-        s = ConvertArrayToString(userAnswer);
-        userAnsewrText.text = (persianMaker.ToPersian(s)).Substring(1);
+        userAnswerString = ConvertArrayToString(userAnswer);
+        userAnsewrText.text = (persianMaker.ToPersian(userAnswerString)).Substring(1);
 
         // Re-spelling an answer that was already found counts as wrong, because its map entry is
         // 1.
@@ -327,7 +326,7 @@ public class WordSelector : MonoBehaviour
 
         for (int i = 0; i < answerStringArray.Length; i++)
         {
-            if (answerStringArray[i].Equals(s))         // Check for correct answer
+            if (answerStringArray[i].Equals(userAnswerString))         // Check for correct answer
             {
                 // 0 means not yet found and 1 means found. FinishPanel receives this map as is.
                 if (answerMapArray[i] == 0)
@@ -449,22 +448,22 @@ public class WordSelector : MonoBehaviour
     /// </summary>
     public void ChangeHintWord()
     {
-        flag = false;
+        isHintWordFound = false;
         // The walk starts at a random answer and wraps round once, picking the first answer not
-        // fully found. With 4 answers and rnd = 2 it checks 2, 3, 0, 1. If all are found the hint
-        // is set empty.
-        rnd = Random.Range(0, numberOfAnswers);
-        for (int i = rnd; i < rnd + numberOfAnswers; i++)
+        // fully found. With 4 answers and hintStartIndex = 2 it checks 2, 3, 0, 1. If all are found
+        // the hint is set empty.
+        hintStartIndex = Random.Range(0, numberOfAnswers);
+        for (int i = hintStartIndex; i < hintStartIndex + numberOfAnswers; i++)
         {
             if (!IsWordSelected(answerStringArray[i % numberOfAnswers]))
             {
-                flag = true;
+                isHintWordFound = true;
                 hintWordString = answerStringArray[i % numberOfAnswers];
                 break;
             }
         }
 
-        if (flag)
+        if (isHintWordFound)
         {
             hintWord.SetHintWord(hintWordString);
         }
