@@ -110,8 +110,6 @@ public class FinishPackPanel : MonoBehaviour
             xnButton.SetActive(false);
             if (result.completed && result.rewarded)
             {
-                Sequence s = DOTween.Sequence();
-
                 // The label shows the full quadrupled total, but only the extra three shares are
                 // added, because the base share was credited in UpdateItems. Example: 20 base
                 // shows +80 and adds 60.

@@ -81,8 +81,6 @@ public class FinishPanel : MonoBehaviour
 
         // The words are drawn from indexes 0..numberOfCoreWords-1, then extra words after them;
         // answerMapArray holds 1 for found and 0 for missed.
-        bool lastLineOfCoreWordsIsCentered = (numberOfCoreWords < 6 ) ? true : false;
-
         for (int i = 0; i < numberOfCoreWords; i++)
         {
             // Missed core words are drawn in a translucent color.
@@ -117,9 +115,6 @@ public class FinishPanel : MonoBehaviour
         //calculate current progress
 
         int currentPack = cwm.CurrentPack ;
-        int numberofLevelsPerPack = cwm.PackNumberOfLevelsArray[currentPack];
-        int numberOfLevels = cwm.PackPageTitleArray[currentPack].Split('/').Length ;
-        int numberOfPuzzlesPerPack = numberofLevelsPerPack / numberOfLevels;
 
         // Coins and progress unlock only when this level is the furthest one reached in the pack;
         // replaying an earlier level only moves on.

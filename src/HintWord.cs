@@ -109,12 +109,12 @@ public class HintWord : MonoBehaviour
 		Vector2 letterRectSize = new Vector2(letterSize, letterSize);
 		// Centres the row: with 4 letters and step s, x runs 1.5s, 0.5s, -0.5s, -1.5s; with 3 it
 		// runs s, 0, -s.
-		float tempFloat = ((numberOfLetters%2) == 0) ? 0.5f : 0.0f;
+		float offset = ((numberOfLetters%2) == 0) ? 0.5f : 0.0f;
 
 		for (int i = 0; i < numberOfLetters; i++)
 		{
 			letterGameObjectArray[i].SetActive(true);
-			letterPositionArray[i] = new Vector2(positionStep*((numberOfLetters/2) - tempFloat - i), 0.0f);
+			letterPositionArray[i] = new Vector2(positionStep*((numberOfLetters/2) - offset - i), 0.0f);
 			letterGameObjectArray[i].transform.localPosition = letterPositionArray[i];
 			letterGameObjectArray[i].GetComponent<RectTransform>().sizeDelta = letterRectSize;
 			letterArray[i].SetLetter(' ');

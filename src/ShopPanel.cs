@@ -57,7 +57,6 @@ public class ShopPanel : MonoBehaviour
         };
 
         numberOfItems = shopItemArray.Length;
-        PersianSupportForSilverlight.PersianMaker persianMaker = new PersianSupportForSilverlight.PersianMaker();
 
         for (int i = 0; i < numberOfItems; i++)
         {
@@ -87,10 +86,6 @@ public class ShopPanel : MonoBehaviour
             adButton.SetActive(false);
             // The button stays hidden until the request's available callback turns it on.
             RequestAd(GameManager.SHOP_ZONE_ID, false);
-        }
-
-        for (int i = 0; i < numberOfItems; i++)
-        {
         }
     }
     private void Update()
