@@ -367,7 +367,7 @@ public class HintWord : MonoBehaviour
             adButton.transform.DOMoveX(1.15f*Screen.width, 0.2f);
             isAdButtonVisible = false;
             if (result.completed && result.rewarded) {
-                AddCoin(25, 5);
+                AddCoin(gm.CoinForAd, 5);
                 gm.IncreaseTotalAdCount();
 
             }

@@ -118,7 +118,7 @@ public class ShopPanel : MonoBehaviour
     {
         Debug.Log("Purchase succesful " + itemId);
 
-        if (itemId == "coin")
+        if (itemId == VStoreAssetsImplementation.COIN_CURRENCY_ITEM_ID)
         {
             AddCoin(amountAdded, 10);
         }
@@ -265,8 +265,8 @@ public class ShopPanel : MonoBehaviour
             adButton.SetActive(false);
             if (result.completed && result.rewarded)
             {
-                // 25 is split into 5 steps of 5; it must stay a multiple of 5.
-                AddCoin(25, 5);
+                // CoinForAd (25) is split into 5 steps of 5; it must stay a multiple of 5.
+                AddCoin(gm.CoinForAd, 5);
                 gm.IncreaseTotalAdCount();
             }
             RequestAd(result.zoneId, false);
