@@ -3,7 +3,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Job 17: coins and diamonds are kept three times, plainly and twice encoded.</summary>
+/// <summary>Coins and diamonds are kept three times, plainly and twice encoded.</summary>
 public class CoinTests
 {
     private readonly GameManager gm = InProcess.FreshGameManager();
